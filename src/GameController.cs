@@ -88,7 +88,7 @@ public class GameController : MonoBehaviour
         // Skipped while dead or paused, but the repeat keeps running.
         if (PlayerController.isPlayerDead || isGamePaused)
             return;
-        GameObject obc1 = Instantiate(Powerups[UnityEngine.Random.Range(0, Powerups.Length - 1)], new Vector3(UnityEngine.Random.Range(-1, 1), 1, playerObj.transform.position.z + 150), Quaternion.identity) as GameObject;
+        GameObject obc1 = Instantiate(Powerups[UnityEngine.Random.Range(0, Powerups.Length)], new Vector3(UnityEngine.Random.Range(-1, 1), 1, playerObj.transform.position.z + 150), Quaternion.identity) as GameObject;
     }
     void GenerateObscales()
     {
@@ -144,7 +144,7 @@ public class GameController : MonoBehaviour
 
             if (t.GetComponent<Renderer>().name.Contains("Container"))
             {
-                t.renderer.material.mainTexture = containerTextures[UnityEngine.Random.Range(0, containerTextures.Length-1)];
+                t.renderer.material.mainTexture = containerTextures[UnityEngine.Random.Range(0, containerTextures.Length)];
             }
         }
     }
