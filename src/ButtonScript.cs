@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class ButtonScript : MonoBehaviour
+{
+    public enum ButtonStates { pressedDown, pressedUp }
+    public delegate void ButtonEvent(string buttonName, ButtonStates buttonState);
+    public static event ButtonEvent buttonEvent;
+
+    void OnMouseDown()
+    {
+        if (buttonEvent != null)
+            buttonEvent(gameObject.name, ButtonStates.pressedDown);
+    }
+
+    void OnMouseUp()
+    {
+        if (buttonEvent != null)
+            buttonEvent(gameObject.name, ButtonStates.pressedUp);
+    }
+}
