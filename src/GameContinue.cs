@@ -25,6 +25,7 @@ public class GameContinue : MonoBehaviour
     {
         // Starts the countdown each time the panel is shown; it only runs while stopCountDown is
         // true.
+        CountText = 0;
         tweenPunch();
         ButtonScript.buttonEvent += ButtonEvents;
     }
@@ -66,6 +67,7 @@ public class GameContinue : MonoBehaviour
                     else
                     {
                         Debug.Log("Game not ReStarted");
+                        unSufficentCoinsParent.SetActive(true);
                         this.gameObject.SetActive(false);
                     }
                 }

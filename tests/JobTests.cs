@@ -77,7 +77,7 @@ public class JobTests
     }
 
     [Fact]
-    public void ContinueWithTooFewCoinsOnlyHidesThePanelAndNoCountdownRunsUnlessSet()
+    public void ContinueWithTooFewCoinsShowsUnSufficentCoinsAndNoCountdownRunsUnlessSet()
     {
         PlayerPrefs.SetInt("TotalCoins", 99);
         PlayerController.isPlayerDead = true;
@@ -86,6 +86,7 @@ public class JobTests
         Assert.True(PlayerController.isPlayerDead);
         Assert.False(Active("HUD"));
         Assert.False(Active("GameContinue"));
+        Assert.True(Active("UnSufficentCoins"));
         Program.LoadScene();
         Program.objects["GameContinue"].GetComponent<GameContinue>().stopCountDown = false;
         Do("show GameContinue", "wait 6");
@@ -114,6 +115,8 @@ public class JobTests
         }
         Assert.True(Active("GameEnd"));
         Assert.False(Active("GameContinue"));
+        Do("hide GameEnd", "show GameContinue");
+        Assert.True(Active("GameContinue"));
     }
 
     [Fact]
