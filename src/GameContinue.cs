@@ -114,7 +114,7 @@ public class GameContinue : MonoBehaviour
             if (CountText >= 11)
             {
                 CountDisplayObject.renderer.enabled = false;
-                gameEndParent.gameObject.SetActive(true);
+                gameEndParent.SetActive(true);
                 this.gameObject.SetActive(false);
             }
             else

@@ -69,7 +69,7 @@ public class GameController : MonoBehaviour
         FrameWorkRequirements();
         // for admob
         gameObject_Admob = GameObject.Find("Main Camera");
-        admobScript = (admob_script)gameObject_Admob.GetComponent(typeof(admob_script));
+        admobScript = gameObject_Admob.GetComponent<admob_script>();
     }
 
     void Update()

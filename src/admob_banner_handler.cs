@@ -8,7 +8,7 @@ public class admob_banner_handler : MonoBehaviour
     {
         // Needs an object named "Main Camera" carrying admob_script.
         gameObject_Admob = GameObject.Find("Main Camera");
-        admobScript = (admob_script)gameObject_Admob.GetComponent(typeof(admob_script));
+        admobScript = gameObject_Admob.GetComponent<admob_script>();
 	}
 
     void OnMouseUp()

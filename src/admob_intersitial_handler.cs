@@ -7,7 +7,7 @@ public class admob_intersitial_handler : MonoBehaviour
 	void Start ()
     {
         gameObject_Admob = GameObject.Find("Main Camera");
-        admobScript = (admob_script)gameObject_Admob.GetComponent(typeof(admob_script));
+        admobScript = gameObject_Admob.GetComponent<admob_script>();
 	}
     void OnMouseDown()
     {

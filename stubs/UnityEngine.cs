@@ -81,7 +81,6 @@ namespace UnityEngine
 
         public bool activeSelf { get; internal set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent == null ? inScene : transform.parent.gameObject.activeInHierarchy);
-        public GameObject gameObject => this;
         public Renderer renderer => GetComponent<Renderer>();
 
         public void SetActive(bool value)
@@ -96,7 +95,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
         public T[] GetComponentsInChildren<T>()
         {
