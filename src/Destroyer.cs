@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Destroyer : MonoBehaviour 
@@ -11,7 +10,7 @@ public class Destroyer : MonoBehaviour
     void OnBecameInvisible()
     {
         // Removal waits 4 seconds after the object leaves every camera's view.
-        UnityEngine.Object.Destroy(gameObject, 4f);
+        Destroy(gameObject, 4f);
     }
    
 }

@@ -39,7 +39,7 @@ public class GameController : MonoBehaviour
     {
         // Cancels every pending Invoke on this behaviour, including both spawners from
         // ON_GAME_Start.
-        base.CancelInvoke();
+        CancelInvoke();
         ButtonScript.buttonEvent -= ButtonEvents;
         PlayerController.CreateNewWay -= CreateNewWay;
     }
@@ -47,8 +47,8 @@ public class GameController : MonoBehaviour
     {
         // Obstacles and coins every 5 s from the start; power-ups first after 10 s, then every 35
         // s.
-        base.InvokeRepeating("GenerateObscales", 0f, 5f);
-        base.InvokeRepeating("PowerupGenerator", 10f, 35f);
+        InvokeRepeating("GenerateObscales", 0f, 5f);
+        InvokeRepeating("PowerupGenerator", 10f, 35f);
     }
 
     public void ON_GAME_END()
