@@ -88,7 +88,7 @@ public class GameController : MonoBehaviour
         // Skipped while dead or paused, but the repeat keeps running.
         if (PlayerController.isPlayerDead || isGamePaused)
             return;
-        GameObject obc1 = Instantiate(Powerups[UnityEngine.Random.Range(0, Powerups.Length)], new Vector3(UnityEngine.Random.Range(-1, 1), 1, playerObj.transform.position.z + 150), Quaternion.identity) as GameObject;
+        Instantiate(Powerups[UnityEngine.Random.Range(0, Powerups.Length)], new Vector3(UnityEngine.Random.Range(-1, 1), 1, playerObj.transform.position.z + 150), Quaternion.identity);
     }
     void GenerateObscales()
     {
@@ -96,9 +96,9 @@ public class GameController : MonoBehaviour
             return;
         // Obstacles go at fixed 70-unit steps by spawn count, not relative to the player: index 3
         // lands at z 210.
-        GameObject obc1 = Instantiate(obscales[UnityEngine.Random.Range(0, obscales.Length)], new Vector3(0, 0, index*70), Quaternion.identity) as GameObject;
+        Instantiate(obscales[UnityEngine.Random.Range(0, obscales.Length)], new Vector3(0, 0, index*70), Quaternion.identity);
         // Coins appear 160 units ahead of the player.
-        GameObject coin = Instantiate(coins[UnityEngine.Random.Range(0, coins.Length)], new Vector3(0, 0.8f, playerObj.transform.position.z + 160), Quaternion.identity) as GameObject;
+        Instantiate(coins[UnityEngine.Random.Range(0, coins.Length)], new Vector3(0, 0.8f, playerObj.transform.position.z + 160), Quaternion.identity);
         index++;
     }
 

@@ -19,7 +19,6 @@ public class admob_script : MonoBehaviour
 	}
     private void RequestBanner()
     {
-        string adUnitId_banner = "YOUR_BANNER_AD_UNIT_ID";
         bannerView = new BannerView("YOUR_BOTTOM_BANNER_AD_UNIT_ID", AdSize.Banner, AdPosition.Bottom);
         AdRequest request_banner = new AdRequest.Builder().Build();
         bannerView.LoadAd(request_banner);
